@@ -190,7 +190,7 @@ namespace WorldGenerationEngineFinal
                                         {
                                             Vector2i directionPoint = point1 + directions[direction];
                                             District nextToDistrict = null;
-                                            Vector2i swapPos = new Vector2i();
+                                            Vector2i swapPos = new Vector2i(-10000, -10000);
                                             if (_township.Streets.ContainsKey(directionPoint))
                                             {
                                                 nextToDistrict = _township.Streets[directionPoint].District;
@@ -227,16 +227,15 @@ namespace WorldGenerationEngineFinal
                                                         }
 
                                                     }
-                                                    // An unset swap position is the zero vector, so a
-                                                    // real swap at tile (0,0) looks the same as no swap
-                                                    // and the search goes on.
-                                                    if (swapPos != new Vector2i())
+                                                    // An unset swap position is (-10000, -10000), a cell
+                                                    // no town reaches, so a swap at any tile ends the search.
+                                                    if (swapPos != new Vector2i(-10000, -10000))
                                                     {
                                                         break;
                                                     }
                                                 }
 
-                                                if (swapPos != new Vector2i())
+                                                if (swapPos != new Vector2i(-10000, -10000))
                                                 {
                                                     // The tile that joined is added to the anchor so
                                                     // later strays in this round can attach next to it.
@@ -359,7 +358,7 @@ namespace WorldGenerationEngineFinal
                             }
                         }
 
-                        if (exitPoint == new Vector2i(-10000, -10000))
+                        if (exitPoint == new Vector2i())
                         {
                             continue;
                         }
@@ -454,8 +453,9 @@ namespace WorldGenerationEngineFinal
         static bool isTilePositionValid(Township township, Vector2i tilePos)
         {
             Vector2i townshipPos = new Vector2i((township.townshipPos.x) + (tilePos.x * Township.RoadTileSize), (township.townshipPos.y) + (tilePos.y * Township.RoadTileSize));
-            // The centre is checked before the bounds test below, so a centre outside the map
-            // throws an error here instead of returning false.
+            // A centre outside the map is refused before any map is read there.
+            if (townshipPos.x < 0 || townshipPos.x >= WorldBuilder.Instance.BiomeMap.GetLength(0) || townshipPos.y < 0 || townshipPos.y >= WorldBuilder.Instance.BiomeMap.GetLength(1))
+                return false;
             if (township.BiomeType != WorldBuilder.Instance.BiomeMap[townshipPos.x, townshipPos.y])
             {
                 return false;

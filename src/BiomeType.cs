@@ -1,0 +1,8 @@
+namespace WorldGenerationEngineFinal
+{
+    public enum BiomeType
+    {
+        forest,
+        wasteland
+    }
+}
