@@ -358,7 +358,7 @@ namespace WorldGenerationEngineFinal
                             }
                         }
 
-                        if (exitPoint == new Vector2i())
+                        if (exitPoint == new Vector2i(-10000, -10000))
                         {
                             continue;
                         }
