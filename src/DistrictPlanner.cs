@@ -191,7 +191,7 @@ namespace WorldGenerationEngineFinal
                                             Vector2i directionPoint = point1 + directions[direction];
                                             District nextToDistrict = null;
                                             Vector2i swapPos = new Vector2i(-10000, -10000);
-                                            if (_township.Streets.ContainsKey(directionPoint))
+                                            if (_township.Streets.ContainsKey(directionPoint) && _township.Streets[directionPoint].District != districtList[key])
                                             {
                                                 nextToDistrict = _township.Streets[directionPoint].District;
                                                 // The anchor's position list is copied before
@@ -393,8 +393,8 @@ namespace WorldGenerationEngineFinal
 
                         int roadType = 3;
                         // The gateway's world position must lie inside the world's bounds.
-                        if ((_township.townshipPos.x + (exitPoint.x * Township.RoadTileSize) < 0 || _township.townshipPos.x + (exitPoint.x * Township.RoadTileSize) > WorldBuilder.Instance.WorldSize)
-                                || (_township.townshipPos.y + (exitPoint.y * Township.RoadTileSize) < 0 || _township.townshipPos.y + (exitPoint.y * Township.RoadTileSize) > WorldBuilder.Instance.WorldSize))
+                        if ((_township.townshipPos.x + (exitPoint.x * Township.RoadTileSize) < 0 || _township.townshipPos.x + (exitPoint.x * Township.RoadTileSize) >= WorldBuilder.Instance.WorldSize)
+                                || (_township.townshipPos.y + (exitPoint.y * Township.RoadTileSize) < 0 || _township.townshipPos.y + (exitPoint.y * Township.RoadTileSize) >= WorldBuilder.Instance.WorldSize))
                         {
                             continue;
                         }
