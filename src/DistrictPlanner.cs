@@ -59,7 +59,7 @@ namespace WorldGenerationEngineFinal
             bool isWastelandArea = WorldBuilder.Instance.biomeMap.data[x_position, y_position] == BiomeType.wasteland;
 
 
-            List<Vector2i> keywords = _township.Streets.Keys.ToList();
+            List<Vector2i> streetPositions = _township.Streets.Keys.ToList();
             foreach (string _name in Districts.Keys)
             {
                 // Districts whose name contains "wasteland" are kept only when the town's centre
@@ -92,21 +92,21 @@ namespace WorldGenerationEngineFinal
             // district had reached its quota can still take a district in the second pass.
             for (int i = 0; i < 2; i++)
             {
-                for (int x = 0; x < keywords.Count; x++)
+                for (int streetIndex = 0; streetIndex < streetPositions.Count; streetIndex++)
                 {
-                    if (_township.Streets[keywords[x]].District == null)
+                    if (_township.Streets[streetPositions[streetIndex]].District == null)
                     {
                         foreach (string key in districtList.Keys)
                         {
                             // Quota is the district's share of the street count with a floor of
                             // one tile, so a district with a tiny weight still gets a tile.
                             // Example: 12 streets and weight 0.25 give a quota of 3.
-                            float count = Mathf.Max(_township.Streets.Count * districtList[key].weight, 1f);
-                            if (districtList[key].counter < count)
+                            float quota = Mathf.Max(_township.Streets.Count * districtList[key].weight, 1f);
+                            if (districtList[key].counter < quota)
                             {
                                 districtList[key].counter++;
-                                _township.Streets[keywords[x]].District = districtList[key];
-                                _township.Streets[keywords[x]].Stamp.customColor = districtList[key].preview_color;
+                                _township.Streets[streetPositions[streetIndex]].District = districtList[key];
+                                _township.Streets[streetPositions[streetIndex]].Stamp.customColor = districtList[key].preview_color;
                                 break;
 
                             }
@@ -136,10 +136,10 @@ namespace WorldGenerationEngineFinal
                     {
                         if (_township.Streets.ContainsKey(point + directions[i]))
                         {
-                            Vector2i neigborPoint = point + directions[i];
-                            if (_township.Streets[neigborPoint].District == current && index.ContainsKey(neigborPoint))
+                            Vector2i neighborPoint = point + directions[i];
+                            if (_township.Streets[neighborPoint].District == current && index.ContainsKey(neighborPoint))
                             {
-                                fromIndex = index[neigborPoint];
+                                fromIndex = index[neighborPoint];
                             }
                         }
                     }
@@ -158,13 +158,13 @@ namespace WorldGenerationEngineFinal
                     break;
                 }
 
-                Dictionary<string, SortingGroup> newDict = new Dictionary<string, SortingGroup>();
+                Dictionary<string, SortingGroup> anchorGroups = new Dictionary<string, SortingGroup>();
                 foreach (string key in districtList.Keys)
                 {
                     // The largest piece of each district becomes the anchor that the smaller
                     // pieces are pulled towards.
                     if (sortingGroupList.Where(grp => grp.Value == districtList[key]).OrderByDescending(grp => grp.Positions.Count).ToList().Count != 0)
-                        newDict.Add(key, sortingGroupList.Where(grp => grp.Value == districtList[key]).OrderByDescending(grp => grp.Positions.Count).First());
+                        anchorGroups.Add(key, sortingGroupList.Where(grp => grp.Value == districtList[key]).OrderByDescending(grp => grp.Positions.Count).First());
                 }
 
 
@@ -173,7 +173,7 @@ namespace WorldGenerationEngineFinal
                     if (sortingGroupList.Where(grp => grp.Value == districtList[key]).OrderByDescending(grp => grp.Positions.Count).ToList().Count != 0)
                     {
                         List<SortingGroup> groupList = sortingGroupList.Where(grp => grp.Value == districtList[key]).OrderByDescending(grp => grp.Positions.Count).ToList();
-                        SortingGroup sourceGroup = newDict[key];
+                        SortingGroup sourceGroup = anchorGroups[key];
                         for (int i = 0; i < groupList.Count; i++)
                         {
                             if (sourceGroup != groupList[i])
@@ -259,15 +259,15 @@ namespace WorldGenerationEngineFinal
             {
                 // This uses the groups from the last merge round. If downtown is still split
                 // there, only its first piece is considered.
-                SortingGroup downTownDistrict = sortingGroupList.Where(grp => grp.Value == districtList["downtown"]).FirstOrDefault();
+                SortingGroup downtownGroup = sortingGroupList.Where(grp => grp.Value == districtList["downtown"]).FirstOrDefault();
 
-                if (downTownDistrict != null && downTownDistrict != null)
+                if (downtownGroup != null && downtownGroup != null)
                 {
                     Vector2i averagePos = Vector2i.zero;
                     int count = 0;
-                    for (int i = 0; i < downTownDistrict.Positions.Count; i++)
+                    for (int i = 0; i < downtownGroup.Positions.Count; i++)
                     {
-                        averagePos += downTownDistrict.Positions[i];
+                        averagePos += downtownGroup.Positions[i];
                         count++;
                     }
 
@@ -275,22 +275,22 @@ namespace WorldGenerationEngineFinal
                     // groups are only created when a tile is added.
                     averagePos /= count;
 
-                    Vector2i tempPos = Vector2i.zero;
+                    Vector2i nearestPos = Vector2i.zero;
                     float distance = float.MaxValue;
-                    for (int i = 0; i < downTownDistrict.Positions.Count; i++)
+                    for (int i = 0; i < downtownGroup.Positions.Count; i++)
                     {
-                        float dist = UnityEngine.Vector2.Distance(new UnityEngine.Vector2(averagePos.x, averagePos.y), new UnityEngine.Vector2(downTownDistrict.Positions[i].x, downTownDistrict.Positions[i].y));
+                        float dist = UnityEngine.Vector2.Distance(new UnityEngine.Vector2(averagePos.x, averagePos.y), new UnityEngine.Vector2(downtownGroup.Positions[i].x, downtownGroup.Positions[i].y));
                         if (dist < distance)
                         {
                             distance = dist;
-                            tempPos = downTownDistrict.Positions[i];
+                            nearestPos = downtownGroup.Positions[i];
                         }
                     }
 
                     // The tile nearest the average is set to downtown. It is already in the
                     // downtown piece, so the district map stays the same.
-                    if (_township.Streets.ContainsKey(tempPos))
-                        _township.Streets[tempPos].District = downTownDistrict.Value;
+                    if (_township.Streets.ContainsKey(nearestPos))
+                        _township.Streets[nearestPos].District = downtownGroup.Value;
                 }
             }
 
