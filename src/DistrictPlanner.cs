@@ -197,12 +197,12 @@ namespace WorldGenerationEngineFinal
                                                 // The anchor's position list is copied before
                                                 // shuffling so the shuffle never reorders the list
                                                 // that the group was built from in place.
-                                                sourceGroup.Positions = sourceGroup.Positions.Select(p => p).ToList();
+                                                sourceGroup.Positions = sourceGroup.Positions.ToList();
                                                 // The shuffle seed comes from the neighbour's
                                                 // position text, so the same town layout gives the
                                                 // same swaps on every run of the same runtime.
                                                 Shuffle(directionPoint.ToString().GetHashCode(), ref sourceGroup.Positions);
-                                                List<Vector2i> localDirections = directions.Select(d2 => d2).ToList();
+                                                List<Vector2i> localDirections = directions.ToList();
                                                 Shuffle(directionPoint.ToString().GetHashCode(), ref localDirections);
                                                 foreach (var pointA in sourceGroup.Positions)
                                                 {
@@ -261,7 +261,7 @@ namespace WorldGenerationEngineFinal
                 // there, only its first piece is considered.
                 SortingGroup downtownGroup = sortingGroupList.Where(grp => grp.Value == districtList["downtown"]).FirstOrDefault();
 
-                if (downtownGroup != null && downtownGroup != null)
+                if (downtownGroup != null)
                 {
                     Vector2i averagePos = Vector2i.zero;
                     int count = 0;
@@ -330,11 +330,8 @@ namespace WorldGenerationEngineFinal
             // Add exit gates
             foreach (Vector2i point in _township.Streets.Keys.ToList())
             {
-                int dir = -1;
                 for (int direction = 0; direction < directions.Length; direction++)
                 {
-                    dir++;
-
                     Vector2i directionPoint = point + directions[direction];
                     if (!_township.Streets.ContainsKey(directionPoint))
                     {
@@ -373,7 +370,7 @@ namespace WorldGenerationEngineFinal
                         // Maps the direction index (up, right, down, left) to a prefab rotation.
                         // The switch below undoes the +2, so the result is the direction index
                         // itself.
-                        int rot = (2 + dir) % 4 % 4;
+                        int rot = (2 + direction) % 4;
                         if (rot == 0)
                         {
                             rot = 2;
